@@ -198,8 +198,8 @@ public override void LogosSplusInitialize()
 {
     _SplusNVRAM = new SplusNVRAM( this );
     
-    SLAST__DOLLAR__  = new Crestron.Logos.SplusObjects.CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.ASCII, 256, this );
-    SJUNK__DOLLAR__  = new Crestron.Logos.SplusObjects.CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.ASCII, 256, this );
+    SLAST__DOLLAR__  = new Crestron.Logos.SplusObjects.CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 256, this );
+    SJUNK__DOLLAR__  = new Crestron.Logos.SplusObjects.CrestronString( Crestron.Logos.SplusObjects.CrestronStringEncoding.eEncodingASCII, 256, this );
     
     ENABLE = new Crestron.Logos.SplusObjects.DigitalInput( ENABLE__DigitalInput__, this );
     m_DigitalInputList.Add( ENABLE__DigitalInput__, ENABLE );
