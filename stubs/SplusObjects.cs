@@ -208,22 +208,19 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class DigitalOutput
+    // An output that lets the host see each new value.
+    public class OutputSignal<T>
     {
-        internal readonly SplusObject Owner;
-        uint value;
+        T value;
 
-        // Each new value, for the host.
-        public event Action<uint> Changed;
+        public event Action<T> Changed;
 
-        public DigitalOutput(uint number, SplusObject owner) { Owner = owner; }
-
-        public uint Value
+        public T Value
         {
             get { return value; }
             set
             {
-                if (this.value == value)
+                if (EqualityComparer<T>.Default.Equals(this.value, value))
                     return;
                 this.value = value;
                 Changed?.Invoke(value);
@@ -231,26 +228,16 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class AnalogOutput
+    public class DigitalOutput : OutputSignal<uint>
     {
-        ushort value;
+        internal readonly SplusObject Owner;
 
-        // Each new value, for the host.
-        public event Action<ushort> Changed;
+        public DigitalOutput(uint number, SplusObject owner) { Owner = owner; }
+    }
 
+    public class AnalogOutput : OutputSignal<ushort>
+    {
         public AnalogOutput(uint number, SplusObject owner) { }
-
-        public ushort Value
-        {
-            get { return value; }
-            set
-            {
-                if (this.value == value)
-                    return;
-                this.value = value;
-                Changed?.Invoke(value);
-            }
-        }
     }
 
     public class StringOutput
