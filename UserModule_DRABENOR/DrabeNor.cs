@@ -130,12 +130,9 @@ public override void LogosSplusInitialize()
     m_ParameterList.Add( STOPBITS__Parameter__, STOPBITS );
     
     
-    for( uint i = 0; i < 1; i++ )
-        ENABLE.OnDigitalPush.Add( new Crestron.Logos.SplusObjects.InputChangeHandlerWrapper( ENABLE_OnPush_0, false ) );
-        
-    for( uint i = 0; i < 1; i++ )
-        TX__DOLLAR__.OnSerialChange.Add( new Crestron.Logos.SplusObjects.InputChangeHandlerWrapper( TX__DOLLAR___OnChange_1, false ) );
-        
+    ENABLE.OnDigitalPush.Add( new Crestron.Logos.SplusObjects.InputChangeHandlerWrapper( ENABLE_OnPush_0, false ) );
+    TX__DOLLAR__.OnSerialChange.Add( new Crestron.Logos.SplusObjects.InputChangeHandlerWrapper( TX__DOLLAR___OnChange_1, false ) );
+    
     _SplusNVRAM.PopulateCustomAttributeList( true );
     
     NVRAM = _SplusNVRAM;
