@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.Concurrent;
-using Crestron;
 using Crestron.Logos.SplusLibrary;
 using Crestron.Logos.SplusObjects;
 using Crestron.SimplSharp;
