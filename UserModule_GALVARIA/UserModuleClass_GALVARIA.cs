@@ -49,33 +49,33 @@ namespace UserModule_GALVARIA
             { 
             
             __context__.SourceCodeLine = 46;
-            switch ((int)NMODE)
+            switch (NMODE)
             
                 { 
                 case 0:
                     {
                     __context__.SourceCodeLine = 50;
-                    VIEWMODEFB  .Value = (uint) ( 0 ) ; 
+                    VIEWMODEFB  .Value = 0 ; 
                     __context__.SourceCodeLine = 51;
-                    EDITMODEFB  .Value = (uint) ( 0 ) ; 
+                    EDITMODEFB  .Value = 0 ; 
                     __context__.SourceCodeLine = 52;
                     break ; 
                     } 
                 case 1:
                     {
                     __context__.SourceCodeLine = 56;
-                    EDITMODEFB  .Value = (uint) ( 0 ) ; 
+                    EDITMODEFB  .Value = 0 ; 
                     __context__.SourceCodeLine = 57;
-                    VIEWMODEFB  .Value = (uint) ( 1 ) ; 
+                    VIEWMODEFB  .Value = 1 ; 
                     __context__.SourceCodeLine = 58;
                     break ; 
                     } 
                 case 2:
                     {
                     __context__.SourceCodeLine = 62;
-                    VIEWMODEFB  .Value = (uint) ( 0 ) ; 
+                    VIEWMODEFB  .Value = 0 ; 
                     __context__.SourceCodeLine = 63;
-                    EDITMODEFB  .Value = (uint) ( 1 ) ; 
+                    EDITMODEFB  .Value = 1 ; 
                     __context__.SourceCodeLine = 64;
                     break ; 
                     } 
@@ -91,14 +91,12 @@ namespace UserModule_GALVARIA
             
             
             __context__.SourceCodeLine = 72;
-            ushort __FN_FOREND_VAL__1 = (ushort) ( 16 ) ; 
-            ushort __FN_FORSTEP_VAL__1 = (ushort)1; 
-            for ( I  = (ushort) ( 1 ) ; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I  >= 1) && (I  <= __FN_FOREND_VAL__1) ) : ( (I  <= 1) && (I  >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1)
+            for ( I  = 1 ; I  <= 16 ; I++ )
                 { 
                 __context__.SourceCodeLine = 74;
-                NMATRIXFB [ I ] = (ushort) ( VIDEOSWTOUTFB[ I ] .UshortValue ) ; 
+                NMATRIXFB [ I ] = VIDEOSWTOUTFB[ I ] .UshortValue ; 
                 __context__.SourceCodeLine = 75;
-                NEDITMATRIX [ I ] = (ushort) ( VIDEOSWTOUTFB[ I ] .UshortValue ) ; 
+                NEDITMATRIX [ I ] = VIDEOSWTOUTFB[ I ] .UshortValue ; 
                 __context__.SourceCodeLine = 72;
                 } 
             
@@ -111,17 +109,15 @@ namespace UserModule_GALVARIA
             
             
             __context__.SourceCodeLine = 81;
-            ushort __FN_FOREND_VAL__1 = (ushort) ( 16 ) ; 
-            ushort __FN_FORSTEP_VAL__1 = (ushort)1; 
-            for ( I  = (ushort) ( 1 ) ; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I  >= 1) && (I  <= __FN_FOREND_VAL__1) ) : ( (I  <= 1) && (I  >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1)
+            for ( I  = 1 ; I  <= 16 ; I++ )
                 { 
                 __context__.SourceCodeLine = 83;
-                NEDITMATRIX [ I ] = (ushort) ( NMATRIXFB[ I ] ) ; 
+                NEDITMATRIX [ I ] = NMATRIXFB[ I ] ; 
                 __context__.SourceCodeLine = 81;
                 } 
             
             __context__.SourceCodeLine = 85;
-            NEDITSRC = (ushort) ( 0 ) ; 
+            NEDITSRC = 0 ; 
             
             }
             
@@ -131,15 +127,13 @@ namespace UserModule_GALVARIA
             
             
             __context__.SourceCodeLine = 91;
-            ushort __FN_FOREND_VAL__1 = (ushort) ( 16 ) ; 
-            ushort __FN_FORSTEP_VAL__1 = (ushort)1; 
-            for ( I  = (ushort) ( 1 ) ; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I  >= 1) && (I  <= __FN_FOREND_VAL__1) ) : ( (I  <= 1) && (I  >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1)
+            for ( I  = 1 ; I  <= 16 ; I++ )
                 { 
                 __context__.SourceCodeLine = 93;
-                if ( Functions.TestForTrue  ( ( Functions.BoolToInt( (uint)( NMATRIXFB[ I ] ) == (uint)( SRC ) ) )  ) ) 
+                if ( Functions.TestForTrue  ( ( Functions.BoolToInt( NMATRIXFB[ I ] == SRC ) )  ) ) 
                     { 
                     __context__.SourceCodeLine = 94;
-                    DESTSLCTFB[ I ]  .Value = (uint) ( 1 ) ; 
+                    DESTSLCTFB[ I ]  .Value = 1 ; 
                     } 
                 
                 __context__.SourceCodeLine = 91;
@@ -154,15 +148,13 @@ namespace UserModule_GALVARIA
             
             
             __context__.SourceCodeLine = 101;
-            ushort __FN_FOREND_VAL__1 = (ushort) ( 16 ) ; 
-            ushort __FN_FORSTEP_VAL__1 = (ushort)1; 
-            for ( I  = (ushort) ( 1 ) ; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I  >= 1) && (I  <= __FN_FOREND_VAL__1) ) : ( (I  <= 1) && (I  >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1)
+            for ( I  = 1 ; I  <= 16 ; I++ )
                 { 
                 __context__.SourceCodeLine = 103;
-                if ( Functions.TestForTrue  ( ( Functions.BoolToInt( (uint)( NEDITMATRIX[ I ] ) == (uint)( SRC ) ) )  ) ) 
+                if ( Functions.TestForTrue  ( ( Functions.BoolToInt( NEDITMATRIX[ I ] == SRC ) )  ) ) 
                     { 
                     __context__.SourceCodeLine = 104;
-                    DESTSLCTFB[ I ]  .Value = (uint) ( 1 ) ; 
+                    DESTSLCTFB[ I ]  .Value = 1 ; 
                     } 
                 
                 __context__.SourceCodeLine = 101;
@@ -180,15 +172,13 @@ namespace UserModule_GALVARIA
             if ( Functions.TestForTrue  ( ( NEDITBUSY)  ) ) 
                 {
                 __context__.SourceCodeLine = 112;
-                ushort __FN_FOREND_VAL__1 = (ushort) ( 16 ) ; 
-                ushort __FN_FORSTEP_VAL__1 = (ushort)1; 
-                for ( I  = (ushort) ( 1 ) ; (__FN_FORSTEP_VAL__1 > 0)  ? ( (I  >= 1) && (I  <= __FN_FOREND_VAL__1) ) : ( (I  <= 1) && (I  >= __FN_FOREND_VAL__1) ) ; I  += (ushort)__FN_FORSTEP_VAL__1)
+                for ( I  = 1 ; I  <= 16 ; I++ )
                     { 
                     __context__.SourceCodeLine = 114;
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt( (uint)( NMATRIXFB[ I ] ) != (uint)( NEDITMATRIX[ I ] )))  ) ) 
+                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt( NMATRIXFB[ I ] != NEDITMATRIX[ I ]))  ) ) 
                         {
                         __context__.SourceCodeLine = 116;
-                        VIDEOSWTOUTSET [ I]  .Value = (ushort) ( NEDITMATRIX[ I ] ) ; 
+                        VIDEOSWTOUTSET [ I]  .Value = NEDITMATRIX[ I ] ; 
                         }
                     
                     __context__.SourceCodeLine = 112;
@@ -207,9 +197,9 @@ namespace UserModule_GALVARIA
             {
             SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
             __context__.SourceCodeLine = 125;
-            NMODE = (ushort) ( 0 ) ; 
+            NMODE = 0 ; 
             __context__.SourceCodeLine = 126;
-            NEDITBUSY = (ushort) ( 0 ) ; 
+            NEDITBUSY = 0 ; 
             __context__.SourceCodeLine = 127;
             UPDATEMODEFB (  __context__  ) ; 
             __context__.SourceCodeLine = 128;
@@ -236,17 +226,17 @@ namespace UserModule_GALVARIA
         if ( Functions.TestForTrue  ( ( Functions.BoolToInt( NMODE != 1 ))  ) ) 
             {
             __context__.SourceCodeLine = 135;
-            NMODE = (ushort) ( 1 ) ; 
+            NMODE = 1 ; 
             }
         
         else 
             {
             __context__.SourceCodeLine = 137;
-            NMODE = (ushort) ( 0 ) ; 
+            NMODE = 0 ; 
             }
         
         __context__.SourceCodeLine = 138;
-        NEDITBUSY = (ushort) ( 0 ) ; 
+        NEDITBUSY = 0 ; 
         __context__.SourceCodeLine = 139;
         UPDATEMODEFB (  __context__  ) ; 
         __context__.SourceCodeLine = 140;
@@ -273,15 +263,15 @@ object EDITMODE_OnPush_2 ( Object __EventInfo__ )
     if ( Functions.TestForTrue  ( ( Functions.BoolToInt( NMODE != 2 ))  ) ) 
         {
         __context__.SourceCodeLine = 147;
-        NMODE = (ushort) ( 2 ) ; 
+        NMODE = 2 ; 
         }
     
     else 
         {
         __context__.SourceCodeLine = 150;
-        NMODE = (ushort) ( 0 ) ; 
+        NMODE = 0 ; 
         __context__.SourceCodeLine = 151;
-        NEDITBUSY = (ushort) ( 0 ) ; 
+        NEDITBUSY = 0 ; 
         }
     
     __context__.SourceCodeLine = 153;
@@ -318,30 +308,30 @@ object SRCSLCT_OnPush_3 ( Object __EventInfo__ )
     __context__.SourceCodeLine = 165;
     Functions.SetArray( DESTSLCTFB , 0 ) ; 
     __context__.SourceCodeLine = 167;
-    switch ((int)NMODE)
+    switch (NMODE)
     
         { 
         case 1:
             {
             __context__.SourceCodeLine = 171;
-            SRCSLCTFB [ INPUT]  .Value = (uint) ( 1 ) ; 
+            SRCSLCTFB [ INPUT]  .Value = 1 ; 
             __context__.SourceCodeLine = 172;
-            UPDATEVIEWDESTFB (  __context__ , (ushort)( INPUT )) ; 
+            UPDATEVIEWDESTFB (  __context__ , INPUT) ; 
             __context__.SourceCodeLine = 174;
             break ; 
             } 
         case 2:
             {
             __context__.SourceCodeLine = 178;
-            NEDITBUSY = (ushort) ( 0 ) ; 
+            NEDITBUSY = 0 ; 
             __context__.SourceCodeLine = 179;
             UPDATEEDITMATRIX (  __context__  ) ; 
             __context__.SourceCodeLine = 180;
-            SRCSLCTFB [ INPUT]  .Value = (uint) ( 1 ) ; 
+            SRCSLCTFB [ INPUT]  .Value = 1 ; 
             __context__.SourceCodeLine = 181;
-            NEDITSRC = (ushort) ( INPUT ) ; 
+            NEDITSRC = INPUT ; 
             __context__.SourceCodeLine = 182;
-            UPDATEEDITDESTFB (  __context__ , (ushort)( NEDITSRC )) ; 
+            UPDATEEDITDESTFB (  __context__ , NEDITSRC) ; 
             __context__.SourceCodeLine = 183;
             break ; 
             } 
@@ -370,7 +360,7 @@ object DESTSLCT_OnPush_4 ( Object __EventInfo__ )
     __context__.SourceCodeLine = 191;
     INPUT = (ushort) ( Functions.GetLastModifiedArrayIndex( __SignalEventArg__ ) ) ; 
     __context__.SourceCodeLine = 193;
-    switch ((int)NMODE)
+    switch (NMODE)
     
         { 
         case 1:
@@ -380,14 +370,14 @@ object DESTSLCT_OnPush_4 ( Object __EventInfo__ )
             __context__.SourceCodeLine = 198;
             Functions.SetArray( DESTSLCTFB , 0 ) ; 
             __context__.SourceCodeLine = 199;
-            DESTSLCTFB [ INPUT]  .Value = (uint) ( 1 ) ; 
+            DESTSLCTFB [ INPUT]  .Value = 1 ; 
             __context__.SourceCodeLine = 201;
-            ISRC = (ushort) ( NMATRIXFB[ INPUT ] ) ; 
+            ISRC = NMATRIXFB[ INPUT ] ; 
             __context__.SourceCodeLine = 202;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt( (ISRC > 0))  ) ) ) 
                 {
                 __context__.SourceCodeLine = 203;
-                SRCSLCTFB [ ISRC]  .Value = (uint) ( 1 ) ; 
+                SRCSLCTFB [ ISRC]  .Value = 1 ; 
                 }
             
             __context__.SourceCodeLine = 205;
@@ -402,9 +392,9 @@ object DESTSLCT_OnPush_4 ( Object __EventInfo__ )
                 if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( DESTSLCTFB[ INPUT ] .Value == 1 ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( ALLOWDESELECTOUTPUT  .Value == 1 ) )  )) )  ) ) 
                     { 
                     __context__.SourceCodeLine = 213;
-                    NEDITMATRIX [ INPUT] = (ushort) ( 0 ) ; 
+                    NEDITMATRIX [ INPUT] = 0 ; 
                     __context__.SourceCodeLine = 214;
-                    DESTSLCTFB [ INPUT]  .Value = (uint) ( 0 ) ; 
+                    DESTSLCTFB [ INPUT]  .Value = 0 ; 
                     } 
                 
                 else 
@@ -413,15 +403,15 @@ object DESTSLCT_OnPush_4 ( Object __EventInfo__ )
                     if ( !Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( DESTSLCTFB[ INPUT ] .Value == 1 ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( ALLOWDESELECTOUTPUT  .Value == 0 ) )  )) )  ) ) 
                         { 
                         __context__.SourceCodeLine = 223;
-                        NEDITMATRIX [ INPUT] = (ushort) ( NEDITSRC ) ; 
+                        NEDITMATRIX [ INPUT] = NEDITSRC ; 
                         __context__.SourceCodeLine = 224;
-                        DESTSLCTFB [ INPUT]  .Value = (uint) ( 1 ) ; 
+                        DESTSLCTFB [ INPUT]  .Value = 1 ; 
                         } 
                     
                     }
                 
                 __context__.SourceCodeLine = 226;
-                NEDITBUSY = (ushort) ( 1 ) ; 
+                NEDITBUSY = 1 ; 
                 } 
             
             __context__.SourceCodeLine = 228;
@@ -456,7 +446,7 @@ object TAKE_OnPush_5 ( Object __EventInfo__ )
             __context__.SourceCodeLine = 240;
             Functions.Pulse ( 50, TAKEFB ) ; 
             __context__.SourceCodeLine = 241;
-            NEDITBUSY = (ushort) ( 0 ) ; 
+            NEDITBUSY = 0 ; 
             } 
         
         } 
@@ -485,7 +475,7 @@ object VIDEOSWTOUTFB_OnChange_6 ( Object __EventInfo__ )
     if ( Functions.TestForTrue  ( ( Functions.BoolToInt( NMODE > 0))  ) ) 
         { 
         __context__.SourceCodeLine = 262;
-        NMODE = (ushort) ( 0 ) ; 
+        NMODE = 0 ; 
         __context__.SourceCodeLine = 263;
         UPDATEMODEFB (  __context__  ) ; 
         __context__.SourceCodeLine = 264;
@@ -495,9 +485,9 @@ object VIDEOSWTOUTFB_OnChange_6 ( Object __EventInfo__ )
         } 
     
     __context__.SourceCodeLine = 267;
-    NMATRIXFB [ INPUT] = (ushort) ( VIDEOSWTOUTFB[ INPUT ] .UshortValue ) ; 
+    NMATRIXFB [ INPUT] = VIDEOSWTOUTFB[ INPUT ] .UshortValue ; 
     __context__.SourceCodeLine = 268;
-    NEDITMATRIX [ INPUT] = (ushort) ( VIDEOSWTOUTFB[ INPUT ] .UshortValue ) ; 
+    NEDITMATRIX [ INPUT] = VIDEOSWTOUTFB[ INPUT ] .UshortValue ; 
     
     
     }
@@ -515,7 +505,7 @@ public override object FunctionMain (  object __obj__ )
     __context__.SourceCodeLine = 274;
     WaitForInitializationComplete ( ) ; 
     __context__.SourceCodeLine = 275;
-    NMODE = (ushort) ( 0 ) ; 
+    NMODE = 0 ; 
     __context__.SourceCodeLine = 276;
     UPDATEMODEFB (  __context__  ) ; 
     __context__.SourceCodeLine = 277;
